@@ -1,0 +1,36 @@
+using System.Text;
+using System;
+using System.IO;
+
+
+namespace OutlookRecovery
+{
+    public partial class ExportOutlookRecovery
+    {
+        private static string TxtReadUnicode(string path)
+        {
+            StreamReader myFstreamreader;
+            string mySTr = "";
+            char mmChar;
+            int abccounter = 0;
+
+            myFstreamreader = new StreamReader(path, Encoding.UTF8, true);
+
+            do
+            {
+                mmChar = (char)myFstreamreader.Read();
+
+                if (Convert.ToInt32(mmChar) != 0)
+                {
+                    mySTr = mySTr + mmChar;
+                }
+                abccounter++;
+            }
+            while (!myFstreamreader.EndOfStream);
+
+            myFstreamreader.Close();
+            myFstreamreader.Dispose();
+            return mySTr;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Windows.Forms;
+
+using Microsoft.Win32;
+using Aspose.Email.Outlook.Pst;
+using MarkupConverter;
+using Aspose.Email;
+using Aspose.Email.Mail;
+using Redemption;
+
+
+namespace OutlookRecovery
+{
+    public partial class ExportOutlookRecovery : Form
+    {
+        private void SelectPstToMhtMode(object sender, EventArgs e)
+        {
+            Email_Format = "pst->mht";
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Windows.Forms;
+
+using Microsoft.Win32;
+using Aspose.Email.Outlook.Pst;
+using System.Threading;
+using MarkupConverter;
+using Aspose.Email;
+using Aspose.Email.Mail;
+using Redemption;
+
+
+namespace OutlookRecovery
+{
+    public partial class ExportOutlookRecovery : Form
+    {
+        void buttonExit_Click(object sender, EventArgs e)
+        {
+
+            DialogResult dialogLayout = MessageBox.Show("This will cancel the migration in progress. Do you want to continue?", "Migration is in progress", MessageBoxButtons.YesNo);
+            if (dialogLayout == System.Windows.Forms.DialogResult.Yes)
+            {
+
+                cancelRequested = 1;
+
+                try
+                {
+                    if (thThread.ThreadState.ToString() == System.Threading.ThreadState.Running.ToString())
+                    {
+                        if (thThread != null)
+                        {
+                            thThread.Suspend();
+                            thtdstart = null;
+                        }
+                    }
+                }
+                catch
+                {
+                }
+
+                this.Close();
+            }
+        }
+    }
+}

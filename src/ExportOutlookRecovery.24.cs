@@ -1,0 +1,34 @@
+using System.Windows.Forms;
+
+using Microsoft.Win32;
+using Aspose.Email.Outlook.Pst;
+using System.Threading;
+using MarkupConverter;
+using Aspose.Email;
+using Aspose.Email.Mail;
+using Redemption;
+
+
+namespace OutlookRecovery
+{
+    public partial class ExportOutlookRecovery : Form
+    {
+        private void ExportOutlookRecovery_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            try
+            {
+                if (thThread.ThreadState.ToString() == System.Threading.ThreadState.Running.ToString())
+                {
+                    if (thThread != null)
+                    {
+                        thThread.Suspend();
+                        thtdstart = null;
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Windows.Forms;
+
+using Microsoft.Win32;
+using Aspose.Email.Outlook.Pst;
+using MarkupConverter;
+using Aspose.Email;
+using Aspose.Email.Mail;
+using Redemption;
+
+
+namespace OutlookRecovery
+{
+    public partial class ExportOutlookRecovery : Form
+    {
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

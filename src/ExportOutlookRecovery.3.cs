@@ -1,0 +1,22 @@
+using System;
+using System.Windows.Forms;
+
+using Microsoft.Win32;
+using Aspose.Email.Outlook.Pst;
+using MarkupConverter;
+using Aspose.Email;
+using Aspose.Email.Mail;
+using Redemption;
+
+
+namespace OutlookRecovery
+{
+    public partial class ExportOutlookRecovery : Form
+    {
+        string RemovePathSeparators(string path)
+        {
+            path = path.Replace("/", "");
+            return path.Replace(@"\", string.Empty);
+        }
+    }
+}
