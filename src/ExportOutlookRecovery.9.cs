@@ -9,6 +9,7 @@ using Aspose.Email;
 using Aspose.Email.Mail;
 using Redemption;
 using System.Text.RegularExpressions;
+using LumiSoft.Net.Mime;
 
 
 namespace OutlookRecovery

@@ -10,6 +10,7 @@ using Aspose.Email;
 using Aspose.Email.Mail;
 using Redemption;
 using System.Collections.Generic;
+using LumiSoft.Net.Mime;
 
 
 namespace OutlookRecovery
