@@ -30,7 +30,7 @@ namespace OutlookRecovery
                 {
                     try
                     {
-                        string[] Recipient = System.Text.RegularExpressions.Regex.Split(toAdd, @".");
+                        string[] Recipient = System.Text.RegularExpressions.Regex.Split(toAdd, @";");
 
                         foreach (string Reci in Recipient)
                         {
@@ -85,7 +85,7 @@ namespace OutlookRecovery
                         entity.From = new AddressList();
 
                         fromAdd.Trim();
-                        String[] Recipient = System.Text.RegularExpressions.Regex.Split(fromAdd, @".");
+                        String[] Recipient = System.Text.RegularExpressions.Regex.Split(fromAdd, @";");
 
                         foreach (String Reci in Recipient)
                         {
@@ -137,7 +137,7 @@ namespace OutlookRecovery
                         entity.Cc = new AddressList();
 
                         ccAdd.Trim();
-                        String[] Recipient = System.Text.RegularExpressions.Regex.Split(ccAdd, @".");
+                        String[] Recipient = System.Text.RegularExpressions.Regex.Split(ccAdd, @";");
 
                         foreach (String Reci in Recipient)
                         {
@@ -188,7 +188,7 @@ namespace OutlookRecovery
                         entity.Bcc = new AddressList();
 
                         bccAdd.Trim();
-                        String[] Recipient = System.Text.RegularExpressions.Regex.Split(bccAdd, @".");
+                        String[] Recipient = System.Text.RegularExpressions.Regex.Split(bccAdd, @";");
 
                         foreach (String Reci in Recipient)
                         {
