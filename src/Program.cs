@@ -13,6 +13,11 @@ namespace OutlookRecovery
         [STAThread]
         static void Main(string[] args)
         {
+            Application.Run(CreateDialog(args));
+        }
+
+        static ExportOutlookRecovery CreateDialog(string[] args)
+        {
             var folderList = new List<clsFolderList>();
             using (PersonalStorage store = PersonalStorage.FromFile(args[0]))
             {
@@ -23,7 +28,7 @@ namespace OutlookRecovery
             dialog.SourceOSTPath = args[0];
             dialog.DestinationStoreName = Path.GetFileNameWithoutExtension(args[0]);
             dialog.FolderList = folderList;
-            Application.Run(dialog);
+            return dialog;
         }
 
         static void AddFolders(FolderInfo parent, string[] args, List<clsFolderList> folderList)

@@ -51,27 +51,12 @@ namespace OutlookRecovery.Tests
             return Enumerable.Range(0, count).Select(i => new MapiMessage { Subject = prefix + i.ToString("00"), Body = "body " + i }).ToArray();
         }
 
-        // Builds the dialog as Program.cs does; folders named in `uncheckedPaths` are left unchecked.
-        static ExportOutlookRecovery Dialog(string sourcePath, params string[] uncheckedPaths)
+        // Builds the dialog through the start's own code: all folders checked, or only those named.
+        static ExportOutlookRecovery Dialog(string sourcePath, params string[] checkedPaths)
         {
-            var folderList = new List<clsFolderList>();
-            using (PersonalStorage store = PersonalStorage.FromFile(sourcePath))
-            {
-                var pending = new Stack<FolderInfo>(store.RootFolder.EnumerateFolders());
-                while (pending.Count > 0)
-                {
-                    FolderInfo folder = pending.Pop();
-                    var node = new TreeNode(folder.DisplayName) { Checked = !uncheckedPaths.Contains(folder.RetrieveFullPath()) };
-                    folderList.Add(new clsFolderList { TreeNode = node, folderInfo = folder });
-                    foreach (FolderInfo sub in folder.EnumerateFolders()) pending.Push(sub);
-                }
-            }
-            return new ExportOutlookRecovery
-            {
-                SourceOSTPath = sourcePath,
-                DestinationStoreName = Path.GetFileNameWithoutExtension(sourcePath),
-                FolderList = folderList
-            };
+            return (ExportOutlookRecovery)typeof(ExportOutlookRecovery).Assembly.GetType("OutlookRecovery.Program")
+                .GetMethod("CreateDialog", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { new[] { sourcePath }.Concat(checkedPaths).ToArray() });
         }
 
         static T Field<T>(object dialog, string name)
@@ -127,7 +112,7 @@ namespace OutlookRecovery.Tests
         [Fact]
         public void PstModeCopiesCheckedFoldersIntoNewStoreWithStandardFolders()
         {
-            var dialog = Dialog(Source(("Inbox", Mails(2)), ("Inbox/Sub", Mails(1, "s")), ("Other", Mails(1, "o"))), "Other");
+            var dialog = Dialog(Source(("Inbox", Mails(2)), ("Inbox/Sub", Mails(1, "s")), ("Other", Mails(1, "o"))), "Inbox", "Inbox/Sub");
 
             List<string> boxes = Start(dialog, "radioPST");
 
