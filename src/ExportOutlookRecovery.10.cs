@@ -16,7 +16,7 @@ namespace OutlookRecovery
 
             myFstreamreader = new StreamReader(path, Encoding.UTF8, true);
 
-            do
+            while (!myFstreamreader.EndOfStream)
             {
                 mmChar = (char)myFstreamreader.Read();
 
@@ -26,7 +26,6 @@ namespace OutlookRecovery
                 }
                 abccounter++;
             }
-            while (!myFstreamreader.EndOfStream);
 
             myFstreamreader.Close();
             myFstreamreader.Dispose();

@@ -23,6 +23,7 @@ namespace OutlookRecovery
                 targetFolderPath = mainD.SelectedPath;
                 textDescription.Text = targetFolderPath;
             }
+            mainD.Dispose();
         }
     }
 }

@@ -155,7 +155,11 @@ namespace OutlookRecovery
                                                     {
 
                                                         MapiMessage MapiMessage = objPstSource.ExtractMessage(pstMessage);
-                                                        string FILENAME = MapiMessage.Subject.Replace("/", "").Replace(@"\", "").Replace(@"""", "").Replace(":", "");
+                                                        string FILENAME = MapiMessage.Subject.Replace("/", "").Replace(@"\", "").Replace(@"""", "").Replace(":", "").Replace("?", "").Replace("*", "").Replace("<", "").Replace(">", "").Replace("|", "");
+                                                        if (File.Exists(curPath + @"\" + FILENAME + ".eml"))
+                                                        {
+                                                            FILENAME = FILENAME + "_" + i;
+                                                        }
 
 
                                                         MapiMessage.Save(curPath + @"\" + FILENAME + ".eml");
@@ -237,9 +241,13 @@ namespace OutlookRecovery
                                                     {
                                                         MapiMessage pstMessage = objPstSource.ExtractMessage(objMessageInfo);
 
-                                                        if (!pstMessage.MessageClass.ToLower().Contains("IPF.Task.Request") && !pstMessage.MessageClass.ToLower().Contains("IPF.Calendar") && !pstMessage.MessageClass.ToLower().Contains("ma") && !pstMessage.MessageClass.ToLower().Contains("ipm.schedule") && !pstMessage.MessageClass.ToLower().Contains("ipm.note"))
+                                                        if (!pstMessage.MessageClass.ToLower().Contains("ipf.task.request") && !pstMessage.MessageClass.ToLower().Contains("ipf.calendar") && !pstMessage.MessageClass.ToLower().Contains("ma") && !pstMessage.MessageClass.ToLower().Contains("ipm.schedule") && !pstMessage.MessageClass.ToLower().Contains("ipm.note"))
                                                         {
-                                                            string FILENAME1 = pstMessage.Subject.Replace("/", "").Replace(@"\", "").Replace(@"""", "").Replace(":", "");
+                                                            string FILENAME1 = pstMessage.Subject.Replace("/", "").Replace(@"\", "").Replace(@"""", "").Replace(":", "").Replace("?", "").Replace("*", "").Replace("<", "").Replace(">", "").Replace("|", "");
+                                                            if (File.Exists(curPath + @"\" + FILENAME1 + ".eml"))
+                                                            {
+                                                                FILENAME1 = FILENAME1 + "_" + i;
+                                                            }
 
                                                             pstMessage.Save(curPath + @"\" + FILENAME1 + ".eml", SaveOptions.DefaultEml);
 
@@ -361,8 +369,13 @@ namespace OutlookRecovery
                     unloadFileBytes();
 
                 }
-                catch
+                catch (Exception EX)
                 {
+                    buttonConvert.Invoke((MethodInvoker)delegate
+                    {
+                        buttonConvert.Enabled = true;
+                        MessageBox.Show(EX.Message);
+                    });
                 }
 
 

@@ -29,7 +29,7 @@ namespace OutlookRecovery
                     {
                         if (thThread != null)
                         {
-                            thThread.Suspend();
+                            thThread.Abort();
                             thtdstart = null;
                         }
                     }

@@ -21,7 +21,7 @@ namespace OutlookRecovery
                 {
                     if (thThread != null)
                     {
-                        thThread.Suspend();
+                        thThread.Abort();
                         thtdstart = null;
                     }
                 }

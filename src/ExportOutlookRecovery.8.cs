@@ -19,25 +19,25 @@ namespace OutlookRecovery
         {
             string[] arya = path.Split(System.IO.Path.DirectorySeparatorChar);
 
-            if (ClassType == "IPF.Appointment" || ClassType == "IPF.Task")
+            if (ClassType == "IPF.Task")
             {
-                ClassType = "Tasks";
+                ClassType = "IPF.Task";
             }
             else if (ClassType == "IPF.Contact" || ClassType == "IPF.Contact.MOC")
             {
-                ClassType = "Contacts";
+                ClassType = "IPF.Contact";
             }
             else if (ClassType == "IPF.Appointment.MOC" || ClassType == "IPF.Calendar")
             {
-                ClassType = "Calendar";
+                ClassType = "IPF.Appointment";
             }
-            else if (ClassType == "IPF.Note" || ClassType == "IPF.StickyNote")
+            else if (ClassType == "IPF.StickyNote")
             {
-                ClassType = "Notes";
+                ClassType = "IPF.StickyNote";
             }
             else if (ClassType == "IPF.Journal" || ClassType == "IPF.Task.Request")
             {
-                ClassType = "Journal";
+                ClassType = "IPF.Journal";
             }
 
 
@@ -75,11 +75,11 @@ namespace OutlookRecovery
                                 }
                                 else if (str == "Calendar")
                                 {
-                                    ClassType = "IPF.Note";
+                                    ClassType = "IPF.Appointment";
                                 }
                                 else if (str == "Notes")
                                 {
-                                    ClassType = "IPF.Note";
+                                    ClassType = "IPF.StickyNote";
                                 }
                                 else if (str == "Journal")
                                 {
@@ -87,11 +87,11 @@ namespace OutlookRecovery
                                 }
                                 else if (str == "Sent Items")
                                 {
-                                    ClassType = "IPF.Task";
+                                    ClassType = "IPF.Note";
                                 }
                                 else
                                 {
-                                    ClassType = "IPF.Contact";
+                                    ClassType = "IPF.Note";
                                 }
                             }
                             _subFolder = _subFolder.AddSubFolder(str, ClassType);
@@ -104,7 +104,7 @@ namespace OutlookRecovery
                 }
             }
 
-            return objNewPST.RootFolder.RetrieveFullPath();
+            return _subFolder.RetrieveFullPath();
         }
     }
 }

@@ -51,8 +51,8 @@ namespace OutlookRecovery
                                 {
                                     if (addNumber > 1)
                                     {
-                                        NameAddress = ipaddress[0];
-                                        EmailAddress = ipaddress[1];
+                                        NameAddress = string.Join(" ", ipaddress, 0, addNumber - 1);
+                                        EmailAddress = ipaddress[addNumber - 1];
 
                                         string NewEmailAddress = EmailAddress.Replace(@">", "");
                                         EmailAddress = NewEmailAddress;
@@ -106,8 +106,8 @@ namespace OutlookRecovery
                                     string NameAddress = "", EmailAddress = "";
                                     if (addNumber > 1)
                                     {
-                                        NameAddress = ipaddress[0];
-                                        EmailAddress = ipaddress[1];
+                                        NameAddress = string.Join(" ", ipaddress, 0, addNumber - 1);
+                                        EmailAddress = ipaddress[addNumber - 1];
 
                                         string NewEmailAddress = EmailAddress.Replace(@">", "");
                                         EmailAddress = NewEmailAddress;
@@ -158,8 +158,8 @@ namespace OutlookRecovery
                                     string NameAddress = "", EmailAddress = "";
                                     if (addNumber > 1)
                                     {
-                                        NameAddress = ipaddress[0];
-                                        EmailAddress = ipaddress[1];
+                                        NameAddress = string.Join(" ", ipaddress, 0, addNumber - 1);
+                                        EmailAddress = ipaddress[addNumber - 1];
 
                                         string NewEmailAddress = EmailAddress.Replace(@">", "");
                                         EmailAddress = NewEmailAddress;
@@ -209,8 +209,8 @@ namespace OutlookRecovery
                                     string NameAddress = "", EmailAddress = "";
                                     if (addNumber > 1)
                                     {
-                                        NameAddress = ipaddress[0];
-                                        EmailAddress = ipaddress[1];
+                                        NameAddress = string.Join(" ", ipaddress, 0, addNumber - 1);
+                                        EmailAddress = ipaddress[addNumber - 1];
 
                                         string NewEmailAddress = EmailAddress.Replace(@">", "");
                                         EmailAddress = NewEmailAddress;
@@ -299,6 +299,7 @@ namespace OutlookRecovery
             }
             catch
             {
+                throw;
             }
             return outputPath;
         }

@@ -112,7 +112,14 @@ namespace OutlookRecovery.Tests
         [Fact]
         public void PstModeCopiesCheckedFoldersIntoNewStoreWithStandardFolders()
         {
-            var dialog = Dialog(Source(("Inbox", Mails(2)), ("Inbox/Sub", Mails(1, "s")), ("Other", Mails(1, "o"))), "Inbox", "Inbox/Sub");
+            string source = Source(("Inbox", Mails(2)), ("Inbox/Sub", Mails(1, "s")), ("Other", Mails(1, "o")));
+            using (PersonalStorage store = PersonalStorage.FromFile(source))
+            {
+                store.RootFolder.AddSubFolder("Meetings", "IPF.Appointment");
+                store.RootFolder.AddSubFolder("Archive", "");
+                store.GetFolderById("Inbox").AddSubFolder("Calendar", "");
+            }
+            var dialog = Dialog(source, "Inbox", "Inbox/Sub", "Meetings", "Archive", "Inbox/Calendar");
 
             List<string> boxes = Start(dialog, "radioPST");
 
@@ -120,10 +127,13 @@ namespace OutlookRecovery.Tests
             using (PersonalStorage store = PersonalStorage.FromFile(Path.Combine(target, "Mailbox.pst")))
             {
                 Assert.Equal("Mailbox", store.RootFolder.DisplayName);
-                Assert.Equal(new[] { "Calendar", "Contacts", "Drafts", "Inbox", "Journal", "Sent Items", "Tasks" },
+                Assert.Equal(new[] { "Archive", "Calendar", "Contacts", "Drafts", "Inbox", "Journal", "Meetings", "Sent Items", "Tasks" },
                     store.RootFolder.EnumerateFolders().Select(f => f.DisplayName).OrderBy(n => n));
                 Assert.Equal(new[] { "m00", "m01" }, Subjects(store, "Inbox"));
                 Assert.Equal(new[] { "s00" }, Subjects(store, "Inbox/Sub"));
+                // A folder keeps its class; one without a class gets that of its name, else mail.
+                Assert.Equal(new[] { "IPF.Note", "IPF.Appointment", "IPF.Note", "IPF.Appointment" },
+                    new[] { "Inbox/Sub", "Meetings", "Archive", "Inbox/Calendar" }.Select(f => store.GetFolderById(f).ContainerClass));
             }
         }
 
@@ -146,14 +156,16 @@ namespace OutlookRecovery.Tests
         [Fact]
         public void EmlModeWritesEachMessageUnderItsFolderPath()
         {
-            var message = new MapiMessage { Subject = "a/b\\c\"d:e", Body = "Hello there" };
-            var dialog = Dialog(Source(("Inbox/Sub", new[] { message })));
+            var message = new MapiMessage { Subject = "a/b\\c\"d:e?*<>|", Body = "Hello there" };
+            var again = new MapiMessage { Subject = message.Subject, Body = "Same subject" };
+            var dialog = Dialog(Source(("Inbox/Sub", new[] { message, again })));
 
             Start(dialog, "radioEML");
 
             MimeKit.MimeMessage eml = MimeKit.MimeMessage.Load(Path.Combine(target, "Inbox", "Sub", "abcde.eml"));
             Assert.Equal(message.Subject, eml.Subject);
             Assert.Contains("Hello there", eml.TextBody);
+            Assert.Contains("Same subject", MimeKit.MimeMessage.Load(Path.Combine(target, "Inbox", "Sub", "abcde_2.eml")).TextBody);
         }
 
         [Fact]
@@ -162,19 +174,20 @@ namespace OutlookRecovery.Tests
             var appointment = new MapiMessage
             {
                 Subject = "Meeting", MessageClass = "IPM.Appointment", Body = "Room 4",
-                SenderName = "Bob", SenderEmailAddress = "bob@example.com", DeliveryTime = new DateTime(2026, 12, 2, 10, 0, 0)
+                SenderName = "Bob Smith", SenderEmailAddress = "bob@example.com", DeliveryTime = new DateTime(2026, 12, 2, 10, 0, 0)
             };
             appointment.Recipients.Add(new MapiRecipient { DisplayName = "Eve", EmailAddress = "eve@example.com", RecipientType = MapiRecipientType.MAPI_TO });
             appointment.Recipients.Add(new MapiRecipient { DisplayName = "Carl", EmailAddress = "carl@example.com", RecipientType = MapiRecipientType.MAPI_CC });
             appointment.Attachments.Add(new MapiAttachment { FileName = "agenda.txt", BinaryData = new byte[] { 65, 66 } });
-            var dialog = Dialog(Source(("Work/Calendar", new[] { appointment, new MapiMessage { Subject = "Mail" } })));
+            var dialog = Dialog(Source(("Work/Calendar", new[] { appointment, new MapiMessage { Subject = "Mail" }, new MapiMessage { Subject = "Meeting", MessageClass = "IPM.Appointment" } })));
 
             Start(dialog, "radioMSG");
 
             string folder = Path.Combine(target, "WorkCalendar");
             Assert.False(File.Exists(Path.Combine(folder, "Mail.eml")));
+            Assert.Equal(2, Directory.GetFiles(folder).Length);
             MimeKit.MimeMessage eml = MimeKit.MimeMessage.Load(Path.Combine(folder, "Meeting.eml"));
-            Assert.Equal(new[] { "Bob bob@example.com" }, eml.From.Mailboxes.Select(m => m.Name + " " + m.Address));
+            Assert.Equal(new[] { "Bob Smith bob@example.com" }, eml.From.Mailboxes.Select(m => m.Name + " " + m.Address));
             Assert.Equal(new[] { "Eve eve@example.com" }, eml.To.Mailboxes.Select(m => m.Name + " " + m.Address));
             Assert.Equal(new[] { "Carl carl@example.com" }, eml.Cc.Mailboxes.Select(m => m.Name + " " + m.Address));
             Assert.Equal("Meeting", eml.Subject);
@@ -200,7 +213,7 @@ namespace OutlookRecovery.Tests
         }
 
         [Fact]
-        public void MissingSourceWritesNothingAndLeavesStartEnabled()
+        public void MissingOrUnreadableSourceWritesNothingAndLeavesStartEnabled()
         {
             var dialog = Dialog(Source(("Inbox", Mails(1))));
             dialog.SourceOSTPath = Path.Combine(dir, "missing.pst");
@@ -210,6 +223,13 @@ namespace OutlookRecovery.Tests
                 .Invoke(dialog, new object[] { null, null }), DialogResult.OK, b => true);
 
             Assert.Empty(boxes);
+            Assert.Empty(Directory.GetFileSystemEntries(target));
+            Assert.True(Field<Button>(dialog, "buttonConvert").Enabled);
+
+            File.WriteAllText(dialog.SourceOSTPath = Path.Combine(dir, "corrupt.pst"), "not a store");
+            boxes = Run(dialog, Field<Button>(dialog, "buttonConvert").PerformClick, DialogResult.OK, b => b.Count == 2);
+
+            Assert.Equal(2, boxes.Count); // the trial notice, then the error
             Assert.Empty(Directory.GetFileSystemEntries(target));
             Assert.True(Field<Button>(dialog, "buttonConvert").Enabled);
         }
