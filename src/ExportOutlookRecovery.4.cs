@@ -19,9 +19,11 @@ namespace OutlookRecovery
             System.IO.FileStream fs;
             try
             {
-                fs = new System.IO.FileStream(filePath, System.IO.FileMode.Create, System.IO.FileAccess.Write);
-                fs.Write(data, 0, data.Length);
-                fs.Close();
+                using (fs = new System.IO.FileStream(filePath, System.IO.FileMode.Create, System.IO.FileAccess.Write))
+                {
+                    fs.Write(data, 0, data.Length);
+                    fs.Close();
+                }
                 return true;
             }
             catch (Exception ex)
