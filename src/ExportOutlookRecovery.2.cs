@@ -155,11 +155,7 @@ namespace OutlookRecovery
                                                     {
 
                                                         MapiMessage MapiMessage = objPstSource.ExtractMessage(pstMessage);
-                                                        string FILENAME = MapiMessage.Subject.Replace("/", "").Replace(@"\", "").Replace(@"""", "").Replace(":", "").Replace("?", "").Replace("*", "").Replace("<", "").Replace(">", "").Replace("|", "");
-                                                        if (File.Exists(curPath + @"\" + FILENAME + ".eml"))
-                                                        {
-                                                            FILENAME = FILENAME + "_" + i;
-                                                        }
+                                                        string FILENAME = EmlFileName(curPath, MapiMessage.Subject, i);
 
 
                                                         MapiMessage.Save(curPath + @"\" + FILENAME + ".eml");
@@ -243,11 +239,7 @@ namespace OutlookRecovery
 
                                                         if (!pstMessage.MessageClass.ToLower().Contains("ipf.task.request") && !pstMessage.MessageClass.ToLower().Contains("ipf.calendar") && !pstMessage.MessageClass.ToLower().Contains("ma") && !pstMessage.MessageClass.ToLower().Contains("ipm.schedule") && !pstMessage.MessageClass.ToLower().Contains("ipm.note"))
                                                         {
-                                                            string FILENAME1 = pstMessage.Subject.Replace("/", "").Replace(@"\", "").Replace(@"""", "").Replace(":", "").Replace("?", "").Replace("*", "").Replace("<", "").Replace(">", "").Replace("|", "");
-                                                            if (File.Exists(curPath + @"\" + FILENAME1 + ".eml"))
-                                                            {
-                                                                FILENAME1 = FILENAME1 + "_" + i;
-                                                            }
+                                                            string FILENAME1 = EmlFileName(curPath, pstMessage.Subject, i);
 
                                                             pstMessage.Save(curPath + @"\" + FILENAME1 + ".eml", SaveOptions.DefaultEml);
 
@@ -380,6 +372,18 @@ namespace OutlookRecovery
 
 
             }
+        }
+
+        // The subject of item number i as a file name in curPath, without ".eml": the characters a file
+        // name can't hold are dropped, and a name that is already taken gets "_" and the item number.
+        string EmlFileName(string curPath, string subject, int i)
+        {
+            string FILENAME = subject.Replace("/", "").Replace(@"\", "").Replace(@"""", "").Replace(":", "").Replace("?", "").Replace("*", "").Replace("<", "").Replace(">", "").Replace("|", "");
+            if (File.Exists(curPath + @"\" + FILENAME + ".eml"))
+            {
+                FILENAME = FILENAME + "_" + i;
+            }
+            return FILENAME;
         }
     }
 }

@@ -19,21 +19,13 @@ namespace OutlookRecovery
         {
             string[] arya = path.Split(System.IO.Path.DirectorySeparatorChar);
 
-            if (ClassType == "IPF.Task")
-            {
-                ClassType = "IPF.Task";
-            }
-            else if (ClassType == "IPF.Contact" || ClassType == "IPF.Contact.MOC")
+            if (ClassType == "IPF.Contact" || ClassType == "IPF.Contact.MOC")
             {
                 ClassType = "IPF.Contact";
             }
             else if (ClassType == "IPF.Appointment.MOC" || ClassType == "IPF.Calendar")
             {
                 ClassType = "IPF.Appointment";
-            }
-            else if (ClassType == "IPF.StickyNote")
-            {
-                ClassType = "IPF.StickyNote";
             }
             else if (ClassType == "IPF.Journal" || ClassType == "IPF.Task.Request")
             {
