@@ -12,7 +12,7 @@ namespace OutlookRecovery
 {
     public partial class ExportOutlookRecovery : Form
     {
-        private static string checkNoValue(object value)
+        private static string FirstValueOrZero(object value)
         {
             if (value == null) return "0";
 

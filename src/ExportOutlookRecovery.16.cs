@@ -13,7 +13,7 @@ namespace OutlookRecovery
 {
     public partial class ExportOutlookRecovery : Form
     {
-        private void checkDestinationPath(object sender, EventArgs e)
+        private void buttonBrowse_Click(object sender, EventArgs e)
         {
             FolderBrowserDialog mainD = new FolderBrowserDialog();
             DialogResult mainRsult = mainD.ShowDialog();

@@ -14,7 +14,7 @@ namespace OutlookRecovery
 {
     public partial class ExportOutlookRecovery : Form
     {
-        private string check_path(string _path)
+        private string NewPstPath(string _path)
         {
             string mySourceOSTPath = targetFolderPath + @"\" + DestinationStoreName + ".pst";
 

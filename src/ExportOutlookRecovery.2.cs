@@ -38,14 +38,14 @@ namespace OutlookRecovery
                         switch (Email_Format)
                         {
                             case "client_only":
-                                createEmailPstFIle(check_path(destinationPstPath), DestinationStoreName);
+                                CreatePstFile(NewPstPath(destinationPstPath), DestinationStoreName);
                                 foreach (var selectFolderItem in FolderList)
                                 {
                                     if (selectFolderItem.TreeNode.Checked)
                                     {
                                         var folderInfo = objPstSource.GetFolderById(selectFolderItem.folderInfo.EntryId);
-                                        get_folder_path(folderInfo.RetrieveFullPath(), folderInfo.ContainerClass);
-                                        createFolderpSTFile((folderInfo.RetrieveFullPath().ToString()));
+                                        CreatePstFolderPath(folderInfo.RetrieveFullPath(), folderInfo.ContainerClass);
+                                        SelectPstFolder((folderInfo.RetrieveFullPath().ToString()));
 
                                         try
                                         {
@@ -358,7 +358,7 @@ namespace OutlookRecovery
                         MessageBox.Show("Process Completed", "Outlook Migration");
                     }
 
-                    unloadFileBytes();
+                    ClosePstFile();
 
                 }
                 catch (Exception EX)

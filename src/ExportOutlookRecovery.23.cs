@@ -30,7 +30,7 @@ namespace OutlookRecovery
                         if (thThread != null)
                         {
                             thThread.Abort();
-                            thtdstart = null;
+                            threadStart = null;
                         }
                     }
                 }

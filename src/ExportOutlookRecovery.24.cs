@@ -22,7 +22,7 @@ namespace OutlookRecovery
                     if (thThread != null)
                     {
                         thThread.Abort();
-                        thtdstart = null;
+                        threadStart = null;
                     }
                 }
             }

@@ -17,7 +17,7 @@ namespace OutlookRecovery
     {
         #region Windows Form Designer generated code
 
-        private void IninitialzeComponent()
+        private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ExportOutlookRecovery));
             this.radioPST = new System.Windows.Forms.RadioButton();
@@ -112,7 +112,7 @@ namespace OutlookRecovery
             this.buttonDescription.TabIndex = 6;
             this.buttonDescription.Text = "Browse..";
             this.buttonDescription.UseVisualStyleBackColor = true;
-            this.buttonDescription.Click += new System.EventHandler(this.checkDestinationPath);
+            this.buttonDescription.Click += new System.EventHandler(this.buttonBrowse_Click);
             // 
             // linkLabel2
             // 

@@ -15,7 +15,7 @@ namespace OutlookRecovery
 {
     public partial class ExportOutlookRecovery : Form
     {
-        string createFolderpSTFile(string path)
+        string SelectPstFolder(string path)
         {
             try
             {

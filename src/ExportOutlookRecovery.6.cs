@@ -13,7 +13,7 @@ namespace OutlookRecovery
 {
     public partial class ExportOutlookRecovery : Form
     {
-        void createEmailPstFIle(string path, string name)
+        void CreatePstFile(string path, string name)
         {
             if (!File.Exists(path))
             {

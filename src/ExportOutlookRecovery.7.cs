@@ -12,7 +12,7 @@ namespace OutlookRecovery
 {
     public partial class ExportOutlookRecovery : Form
     {
-        void unloadFileBytes()
+        void ClosePstFile()
         {
             try
             {

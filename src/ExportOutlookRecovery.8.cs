@@ -15,7 +15,7 @@ namespace OutlookRecovery
 {
     public partial class ExportOutlookRecovery : Form
     {
-        string get_folder_path(string path, string ClassType)
+        string CreatePstFolderPath(string path, string ClassType)
         {
             string[] arya = path.Split(System.IO.Path.DirectorySeparatorChar);
 

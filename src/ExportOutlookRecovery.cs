@@ -20,7 +20,7 @@ namespace OutlookRecovery
         String Email_Format, targetFolderPath;
         Mime mimeMessage;
         Thread thThread;
-        ThreadStart thtdstart;
+        ThreadStart threadStart;
         private RDOSessionClass Session = null;
         private RDOMail Mail = null;
         private RDOContactItem Contact = null;
@@ -61,7 +61,7 @@ namespace OutlookRecovery
         {
             Email_Format = "client_only";
             destinationPstPath = "";
-            IninitialzeComponent();
+            InitializeComponent();
         }
         private void radioMSG_CheckedChanged(object sender, EventArgs e)
         {
