@@ -21,7 +21,7 @@ namespace OutlookRecovery
             if (mainRsult == DialogResult.OK)
             {
                 targetFolderPath = mainD.SelectedPath;
-                textDescription.Text = targetFolderPath;
+                textTargetFolder.Text = targetFolderPath;
             }
             mainD.Dispose();
         }

@@ -51,18 +51,18 @@ namespace OutlookRecovery
                                         {
                                             var messageInfoCollection = folderInfo.GetContents();
 
-                                            if (linkLabelDestination.InvokeRequired)
+                                            if (linkLabelFolderPath.InvokeRequired)
                                             {
-                                                linkLabelDestination.Invoke((MethodInvoker)delegate
+                                                linkLabelFolderPath.Invoke((MethodInvoker)delegate
                                                 {
                                                     progressBarMigration.Maximum = messageInfoCollection.Count + 1;
-                                                    linkLabelDestination.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
+                                                    linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
                                                 });
                                             }
                                             else
                                             {
                                                 progressBarMigration.Maximum = messageInfoCollection.Count + 1;
-                                                linkLabelDestination.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
+                                                linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
                                             }
 
                                             if (messageInfoCollection.Count > 0)
@@ -125,18 +125,18 @@ namespace OutlookRecovery
                                         {
                                             var messageInfoCollection = folderInfo.GetContents();
 
-                                            if (linkLabelDestination.InvokeRequired)
+                                            if (linkLabelFolderPath.InvokeRequired)
                                             {
-                                                linkLabelDestination.Invoke((MethodInvoker)delegate
+                                                linkLabelFolderPath.Invoke((MethodInvoker)delegate
                                                 {
                                                     progressBarMigration.Maximum = messageInfoCollection.Count + 1;
-                                                    linkLabelDestination.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
+                                                    linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
                                                 });
                                             }
                                             else
                                             {
                                                 progressBarMigration.Maximum = messageInfoCollection.Count + 1;
-                                                linkLabelDestination.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
+                                                linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
                                             }
 
                                             if (messageInfoCollection.Count > 0)
@@ -207,18 +207,18 @@ namespace OutlookRecovery
                                         {
                                             MessageInfoCollection messageInfoCollection = null;
                                             messageInfoCollection = folderInfo.GetContents();
-                                            if (linkLabelDestination.InvokeRequired)
+                                            if (linkLabelFolderPath.InvokeRequired)
                                             {
-                                                linkLabelDestination.Invoke((MethodInvoker)delegate
+                                                linkLabelFolderPath.Invoke((MethodInvoker)delegate
                                                 {
                                                     progressBarMigration.Maximum = messageInfoCollection.Count + 1;
-                                                    linkLabelDestination.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
+                                                    linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
                                                 });
                                             }
                                             else
                                             {
                                                 progressBarMigration.Maximum = messageInfoCollection.Count + 1;
-                                                linkLabelDestination.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
+                                                linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
                                             }
 
                                             if (messageInfoCollection.Count > 0)

@@ -23,10 +23,10 @@ namespace OutlookRecovery
             this.radioPST = new System.Windows.Forms.RadioButton();
             this.radioMSG = new System.Windows.Forms.RadioButton();
             this.radioEML = new System.Windows.Forms.RadioButton();
-            this.textDescription = new System.Windows.Forms.TextBox();
+            this.textTargetFolder = new System.Windows.Forms.TextBox();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.groupBox2 = new System.Windows.Forms.GroupBox();
-            this.buttonDescription = new System.Windows.Forms.Button();
+            this.buttonBrowse = new System.Windows.Forms.Button();
             this.linkLabel2 = new System.Windows.Forms.LinkLabel();
             this.buttonConvert = new System.Windows.Forms.Button();
             this.buttonExit = new System.Windows.Forms.Button();
@@ -34,7 +34,7 @@ namespace OutlookRecovery
             this.progressBarMigration = new System.Windows.Forms.ProgressBar();
             this.labelCur = new System.Windows.Forms.Label();
             this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
-            this.linkLabelDestination = new System.Windows.Forms.LinkLabel();
+            this.linkLabelFolderPath = new System.Windows.Forms.LinkLabel();
             this.groupBox1.SuspendLayout();
             this.groupBox2.SuspendLayout();
             this.SuspendLayout();
@@ -76,12 +76,12 @@ namespace OutlookRecovery
             // 
             // textDescription
             // 
-            this.textDescription.Enabled = false;
-            this.textDescription.Location = new System.Drawing.Point(11, 16);
-            this.textDescription.Multiline = true;
-            this.textDescription.Name = "textDescription";
-            this.textDescription.Size = new System.Drawing.Size(501, 32);
-            this.textDescription.TabIndex = 5;
+            this.textTargetFolder.Enabled = false;
+            this.textTargetFolder.Location = new System.Drawing.Point(11, 16);
+            this.textTargetFolder.Multiline = true;
+            this.textTargetFolder.Name = "textDescription";
+            this.textTargetFolder.Size = new System.Drawing.Size(501, 32);
+            this.textTargetFolder.TabIndex = 5;
             // 
             // groupBox1
             // 
@@ -96,8 +96,8 @@ namespace OutlookRecovery
             // 
             // groupBox2
             // 
-            this.groupBox2.Controls.Add(this.buttonDescription);
-            this.groupBox2.Controls.Add(this.textDescription);
+            this.groupBox2.Controls.Add(this.buttonBrowse);
+            this.groupBox2.Controls.Add(this.textTargetFolder);
             this.groupBox2.Location = new System.Drawing.Point(11, 115);
             this.groupBox2.Name = "groupBox2";
             this.groupBox2.Size = new System.Drawing.Size(605, 56);
@@ -106,13 +106,13 @@ namespace OutlookRecovery
             // 
             // buttonDescription
             // 
-            this.buttonDescription.Location = new System.Drawing.Point(520, 16);
-            this.buttonDescription.Name = "buttonDescription";
-            this.buttonDescription.Size = new System.Drawing.Size(75, 32);
-            this.buttonDescription.TabIndex = 6;
-            this.buttonDescription.Text = "Browse..";
-            this.buttonDescription.UseVisualStyleBackColor = true;
-            this.buttonDescription.Click += new System.EventHandler(this.buttonBrowse_Click);
+            this.buttonBrowse.Location = new System.Drawing.Point(520, 16);
+            this.buttonBrowse.Name = "buttonDescription";
+            this.buttonBrowse.Size = new System.Drawing.Size(75, 32);
+            this.buttonBrowse.TabIndex = 6;
+            this.buttonBrowse.Text = "Browse..";
+            this.buttonBrowse.UseVisualStyleBackColor = true;
+            this.buttonBrowse.Click += new System.EventHandler(this.buttonBrowse_Click);
             // 
             // linkLabel2
             // 
@@ -173,13 +173,13 @@ namespace OutlookRecovery
             // 
             // linkLabel1
             // 
-            this.linkLabelDestination.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
-            this.linkLabelDestination.Location = new System.Drawing.Point(16, 208);
-            this.linkLabelDestination.Name = "linkLabel1";
-            this.linkLabelDestination.Size = new System.Drawing.Size(600, 23);
-            this.linkLabelDestination.TabIndex = 19;
-            this.linkLabelDestination.TabStop = true;
-            this.linkLabelDestination.Text = "Folder Path:";
+            this.linkLabelFolderPath.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
+            this.linkLabelFolderPath.Location = new System.Drawing.Point(16, 208);
+            this.linkLabelFolderPath.Name = "linkLabel1";
+            this.linkLabelFolderPath.Size = new System.Drawing.Size(600, 23);
+            this.linkLabelFolderPath.TabIndex = 19;
+            this.linkLabelFolderPath.TabStop = true;
+            this.linkLabelFolderPath.Text = "Folder Path:";
             // 
             // www
             // 
@@ -188,7 +188,7 @@ namespace OutlookRecovery
             this.BackColor = System.Drawing.Color.Lavender;
             this.ClientSize = new System.Drawing.Size(626, 379);
             this.ControlBox = false;
-            this.Controls.Add(this.linkLabelDestination);
+            this.Controls.Add(this.linkLabelFolderPath);
             this.Controls.Add(this.labelCur);
             this.Controls.Add(this.progressBarMigration);
             this.Controls.Add(this.linkLabel4);

@@ -44,18 +44,18 @@ namespace OutlookRecovery
         private System.Windows.Forms.RadioButton radioPST;
         private System.Windows.Forms.RadioButton radioMSG;
         private System.Windows.Forms.RadioButton radioEML;
-        private System.Windows.Forms.TextBox textDescription;
+        private System.Windows.Forms.TextBox textTargetFolder;
         private System.Windows.Forms.GroupBox groupBox1;
         private System.Windows.Forms.GroupBox groupBox2;
         private System.Windows.Forms.LinkLabel linkLabel2;
-        private System.Windows.Forms.Button buttonDescription;
+        private System.Windows.Forms.Button buttonBrowse;
         private System.Windows.Forms.Button buttonConvert;
         private System.Windows.Forms.Button buttonExit;
         private System.Windows.Forms.LinkLabel linkLabel4;
         private System.Windows.Forms.ProgressBar progressBarMigration;
         private System.Windows.Forms.Label labelCur;
         private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog1;
-        private System.Windows.Forms.LinkLabel linkLabelDestination;
+        private System.Windows.Forms.LinkLabel linkLabelFolderPath;
 
         public ExportOutlookRecovery()
         {
