@@ -9,27 +9,25 @@ namespace OutlookRecovery
     {
         private static string TxtReadUnicode(string path)
         {
-            StreamReader myFstreamreader;
-            string mySTr = "";
-            char mmChar;
-            int abccounter = 0;
+            StreamReader reader;
+            string text = "";
+            char character;
 
-            myFstreamreader = new StreamReader(path, Encoding.UTF8, true);
+            reader = new StreamReader(path, Encoding.UTF8, true);
 
-            while (!myFstreamreader.EndOfStream)
+            while (!reader.EndOfStream)
             {
-                mmChar = (char)myFstreamreader.Read();
+                character = (char)reader.Read();
 
-                if (Convert.ToInt32(mmChar) != 0)
+                if (Convert.ToInt32(character) != 0)
                 {
-                    mySTr = mySTr + mmChar;
+                    text = text + character;
                 }
-                abccounter++;
             }
 
-            myFstreamreader.Close();
-            myFstreamreader.Dispose();
-            return mySTr;
+            reader.Close();
+            reader.Dispose();
+            return text;
         }
     }
 }

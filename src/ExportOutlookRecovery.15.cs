@@ -12,12 +12,12 @@ namespace OutlookRecovery
 {
     public partial class ExportOutlookRecovery : Form
     {
-        private TreeNode SearchNode(TreeNodeCollection SelectCollection, string text)
+        private TreeNode SearchNode(TreeNodeCollection nodes, string text)
         {
-            TreeNode RetulTreeNode = null;
+            TreeNode foundNode = null;
 
 
-            foreach (TreeNode n in SelectCollection)
+            foreach (TreeNode n in nodes)
             {
                 if (n.FullPath == text)
                 {
@@ -25,11 +25,11 @@ namespace OutlookRecovery
                 }
                 else if (n.Nodes.Count > 0)
                 {
-                    RetulTreeNode = SearchNode(n.Nodes, text);
+                    foundNode = SearchNode(n.Nodes, text);
                 }
-                if (RetulTreeNode != null)
+                if (foundNode != null)
                 {
-                    return RetulTreeNode;
+                    return foundNode;
                 }
             }
             return null;

@@ -15,15 +15,15 @@ namespace OutlookRecovery
     {
         private void buttonBrowse_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog mainD = new FolderBrowserDialog();
-            DialogResult mainRsult = mainD.ShowDialog();
+            FolderBrowserDialog folderDialog = new FolderBrowserDialog();
+            DialogResult result = folderDialog.ShowDialog();
 
-            if (mainRsult == DialogResult.OK)
+            if (result == DialogResult.OK)
             {
-                targetFolderPath = mainD.SelectedPath;
+                targetFolderPath = folderDialog.SelectedPath;
                 textTargetFolder.Text = targetFolderPath;
             }
-            mainD.Dispose();
+            folderDialog.Dispose();
         }
     }
 }

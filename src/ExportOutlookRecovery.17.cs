@@ -16,22 +16,22 @@ namespace OutlookRecovery
     {
         private string NewPstPath(string _path)
         {
-            string mySourceOSTPath = targetFolderPath + @"\" + DestinationStoreName + ".pst";
+            string pstPath = targetFolderPath + @"\" + DestinationStoreName + ".pst";
 
-            if (File.Exists(mySourceOSTPath))
+            if (File.Exists(pstPath))
             {
-                string date2 = DateTime.Now.ToString();
+                string date = DateTime.Now.ToString();
 
 
 
-                date2 = date2.Replace(@"/", "");
-                date2 = date2.Replace(@"\", "");
-                date2 = date2.Replace(":", "");
-                date2 = date2.Replace(".eml", "");
+                date = date.Replace(@"/", "");
+                date = date.Replace(@"\", "");
+                date = date.Replace(":", "");
+                date = date.Replace(".eml", "");
 
-                mySourceOSTPath = targetFolderPath + @"\" + DestinationStoreName + date2 + ".pst";
+                pstPath = targetFolderPath + @"\" + DestinationStoreName + date + ".pst";
             }
-            return mySourceOSTPath;
+            return pstPath;
         }
     }
 }

@@ -17,8 +17,8 @@ namespace OutlookRecovery
         void buttonExit_Click(object sender, EventArgs e)
         {
 
-            DialogResult dialogLayout = MessageBox.Show("This will cancel the migration in progress. Do you want to continue?", "Migration is in progress", MessageBoxButtons.YesNo);
-            if (dialogLayout == System.Windows.Forms.DialogResult.Yes)
+            DialogResult answer = MessageBox.Show("This will cancel the migration in progress. Do you want to continue?", "Migration is in progress", MessageBoxButtons.YesNo);
+            if (answer == System.Windows.Forms.DialogResult.Yes)
             {
 
                 cancelRequested = 1;

@@ -19,30 +19,30 @@ namespace OutlookRecovery
         {
             try
             {
-                string[] arya = path.Split(System.IO.Path.DirectorySeparatorChar);
-                FolderInfo _subFolder = objNewPST.RootFolder;
+                string[] folderNames = path.Split(System.IO.Path.DirectorySeparatorChar);
+                FolderInfo subFolder = objNewPST.RootFolder;
 
-                foreach (string str in arya)
+                foreach (string folderName in folderNames)
                 {
                     if (objNewPST != null)
                     {
                         try
                         {
-                            IEnumerable<FolderInfo> folderPath = _subFolder.EnumerateFolders();
-                            bool findFolder = false;
+                            IEnumerable<FolderInfo> subFolders = subFolder.EnumerateFolders();
+                            bool folderFound = false;
 
-                            foreach (FolderInfo fInfo in folderPath)
+                            foreach (FolderInfo folder in subFolders)
                             {
-                                if (fInfo.DisplayName == str)
+                                if (folder.DisplayName == folderName)
                                 {
-                                    findFolder = true;
-                                    _subFolder = fInfo;
+                                    folderFound = true;
+                                    subFolder = folder;
                                 }
                             }
 
-                            if (!findFolder)
+                            if (!folderFound)
                             {
-                                _subFolder = _subFolder.AddSubFolder(str);
+                                subFolder = subFolder.AddSubFolder(folderName);
                             }
                         }
                         catch
@@ -51,7 +51,7 @@ namespace OutlookRecovery
                     }
                 }
 
-                curFolderInfo = _subFolder;
+                curFolderInfo = subFolder;
             }
             catch
             {

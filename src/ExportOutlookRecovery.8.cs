@@ -15,78 +15,78 @@ namespace OutlookRecovery
 {
     public partial class ExportOutlookRecovery : Form
     {
-        string CreatePstFolderPath(string path, string ClassType)
+        string CreatePstFolderPath(string path, string containerClass)
         {
-            string[] arya = path.Split(System.IO.Path.DirectorySeparatorChar);
+            string[] folderNames = path.Split(System.IO.Path.DirectorySeparatorChar);
 
-            if (ClassType == "IPF.Contact" || ClassType == "IPF.Contact.MOC")
+            if (containerClass == "IPF.Contact" || containerClass == "IPF.Contact.MOC")
             {
-                ClassType = "IPF.Contact";
+                containerClass = "IPF.Contact";
             }
-            else if (ClassType == "IPF.Appointment.MOC" || ClassType == "IPF.Calendar")
+            else if (containerClass == "IPF.Appointment.MOC" || containerClass == "IPF.Calendar")
             {
-                ClassType = "IPF.Appointment";
+                containerClass = "IPF.Appointment";
             }
-            else if (ClassType == "IPF.Journal" || ClassType == "IPF.Task.Request")
+            else if (containerClass == "IPF.Journal" || containerClass == "IPF.Task.Request")
             {
-                ClassType = "IPF.Journal";
+                containerClass = "IPF.Journal";
             }
 
 
-            FolderInfo _subFolder = objNewPST.RootFolder;
+            FolderInfo subFolder = objNewPST.RootFolder;
 
-            foreach (string str in arya)
+            foreach (string folderName in folderNames)
             {
                 if (objNewPST != null)
                 {
                     try
                     {
-                        IEnumerable<FolderInfo> folderPath = _subFolder.EnumerateFolders();
-                        bool findFolder = false;
+                        IEnumerable<FolderInfo> subFolders = subFolder.EnumerateFolders();
+                        bool folderFound = false;
 
-                        foreach (FolderInfo fInfo in folderPath)
+                        foreach (FolderInfo folder in subFolders)
                         {
-                            if (fInfo.DisplayName == str)
+                            if (folder.DisplayName == folderName)
                             {
-                                findFolder = true;
-                                _subFolder = fInfo;
+                                folderFound = true;
+                                subFolder = folder;
                             }
                         }
 
-                        if (!findFolder)
+                        if (!folderFound)
                         {
-                            if (ClassType == "")
+                            if (containerClass == "")
                             {
-                                if (str == "Contacts")
+                                if (folderName == "Contacts")
                                 {
-                                    ClassType = "IPF.Contact";
+                                    containerClass = "IPF.Contact";
                                 }
-                                else if (str == "Tasks")
+                                else if (folderName == "Tasks")
                                 {
-                                    ClassType = "IPF.Task";
+                                    containerClass = "IPF.Task";
                                 }
-                                else if (str == "Calendar")
+                                else if (folderName == "Calendar")
                                 {
-                                    ClassType = "IPF.Appointment";
+                                    containerClass = "IPF.Appointment";
                                 }
-                                else if (str == "Notes")
+                                else if (folderName == "Notes")
                                 {
-                                    ClassType = "IPF.StickyNote";
+                                    containerClass = "IPF.StickyNote";
                                 }
-                                else if (str == "Journal")
+                                else if (folderName == "Journal")
                                 {
-                                    ClassType = "IPF.Journal";
+                                    containerClass = "IPF.Journal";
                                 }
-                                else if (str == "Sent Items")
+                                else if (folderName == "Sent Items")
                                 {
-                                    ClassType = "IPF.Note";
+                                    containerClass = "IPF.Note";
                                 }
                                 else
                                 {
-                                    ClassType = "IPF.Note";
+                                    containerClass = "IPF.Note";
                                 }
                             }
-                            _subFolder = _subFolder.AddSubFolder(str, ClassType);
+                            subFolder = subFolder.AddSubFolder(folderName, containerClass);
                         }
                     }
                     catch
@@ -96,7 +96,7 @@ namespace OutlookRecovery
                 }
             }
 
-            return _subFolder.RetrieveFullPath();
+            return subFolder.RetrieveFullPath();
         }
     }
 }
