@@ -45,7 +45,7 @@ namespace OutlookRecovery
                                     {
                                         var folderInfo = objPstSource.GetFolderById(selectFolderItem.folderInfo.EntryId);
                                         CreatePstFolderPath(folderInfo.RetrieveFullPath(), folderInfo.ContainerClass);
-                                        SelectPstFolder((folderInfo.RetrieveFullPath().ToString()));
+                                        SelectPstFolder(folderInfo.RetrieveFullPath());
 
                                         try
                                         {
@@ -56,20 +56,20 @@ namespace OutlookRecovery
                                                 linkLabelFolderPath.Invoke((MethodInvoker)delegate
                                                 {
                                                     progressBarMigration.Maximum = messageInfoCollection.Count + 1;
-                                                    linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
+                                                    linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath() + ")\n";
                                                 });
                                             }
                                             else
                                             {
                                                 progressBarMigration.Maximum = messageInfoCollection.Count + 1;
-                                                linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
+                                                linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath() + ")\n";
                                             }
 
                                             if (messageInfoCollection.Count > 0)
                                             {
                                                 int i = 0, counter = messageInfoCollection.Count;
 
-                                                foreach (MessageInfo pstMessage in messageInfoCollection)
+                                                foreach (MessageInfo messageInfo in messageInfoCollection)
                                                 {
                                                     i++;
                                                     if (SoftwareAs != "client_then_server" && i > 30)
@@ -79,8 +79,8 @@ namespace OutlookRecovery
 
                                                     try
                                                     {
-                                                        MapiMessage MapiMessage = objPstSource.ExtractMessage(pstMessage);
-                                                        curFolderInfo.AddMessage(MapiMessage);
+                                                        MapiMessage mapiMessage = objPstSource.ExtractMessage(messageInfo);
+                                                        curFolderInfo.AddMessage(mapiMessage);
 
 
                                                         if (labelCur.InvokeRequired)
@@ -88,12 +88,12 @@ namespace OutlookRecovery
                                                             labelCur.Invoke((MethodInvoker)delegate
                                                             {
                                                                 progressBarMigration.Value = i;
-                                                                labelCur.Text = "Current Processing Item: (" + i + ":Total Item in Folder(" + counter + ")" + ":" + MapiMessage.Subject.ToString() + ")\n";
+                                                                labelCur.Text = "Current Processing Item: (" + i + ":Total Item in Folder(" + counter + ")" + ":" + mapiMessage.Subject.ToString() + ")\n";
                                                             });
                                                         }
                                                         else
                                                         {
-                                                            labelCur.Text = "Current Processing Item: (" + i + ":Total Item in Folder(" + counter + ")" + ":" + MapiMessage.Subject.ToString() + ")\n";
+                                                            labelCur.Text = "Current Processing Item: (" + i + ":Total Item in Folder(" + counter + ")" + ":" + mapiMessage.Subject.ToString() + ")\n";
                                                         }
 
                                                     }
@@ -117,7 +117,7 @@ namespace OutlookRecovery
                                     {
                                         var folderInfo = objPstSource.GetFolderById(selectFolderItem.folderInfo.EntryId);
 
-                                        string curPath = targetFolderPath + @"\" + folderInfo.RetrieveFullPath().ToString();
+                                        string curPath = targetFolderPath + @"\" + folderInfo.RetrieveFullPath();
 
                                         System.IO.Directory.CreateDirectory(curPath);
 
@@ -130,20 +130,20 @@ namespace OutlookRecovery
                                                 linkLabelFolderPath.Invoke((MethodInvoker)delegate
                                                 {
                                                     progressBarMigration.Maximum = messageInfoCollection.Count + 1;
-                                                    linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
+                                                    linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath() + ")\n";
                                                 });
                                             }
                                             else
                                             {
                                                 progressBarMigration.Maximum = messageInfoCollection.Count + 1;
-                                                linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
+                                                linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath() + ")\n";
                                             }
 
                                             if (messageInfoCollection.Count > 0)
                                             {
                                                 int i = 0, counter = messageInfoCollection.Count;
 
-                                                foreach (MessageInfo pstMessage in messageInfoCollection)
+                                                foreach (MessageInfo messageInfo in messageInfoCollection)
                                                 {
                                                     i++;
                                                     if (SoftwareAs != "client_then_server" && i > 30)
@@ -154,23 +154,23 @@ namespace OutlookRecovery
                                                     try
                                                     {
 
-                                                        MapiMessage MapiMessage = objPstSource.ExtractMessage(pstMessage);
-                                                        string FILENAME = EmlFileName(curPath, MapiMessage.Subject, i);
+                                                        MapiMessage mapiMessage = objPstSource.ExtractMessage(messageInfo);
+                                                        string fileName = EmlFileName(curPath, mapiMessage.Subject, i);
 
 
-                                                        MapiMessage.Save(curPath + @"\" + FILENAME + ".eml");
+                                                        mapiMessage.Save(curPath + @"\" + fileName + ".eml");
 
                                                         if (labelCur.InvokeRequired)
                                                         {
                                                             labelCur.Invoke((MethodInvoker)delegate
                                                             {
                                                                 progressBarMigration.Value = i;
-                                                                labelCur.Text = "Current Processing Item: (" + i + ":Total Item in Folder(" + counter + ")" + ":" + MapiMessage.Subject.ToString() + ")\n";
+                                                                labelCur.Text = "Current Processing Item: (" + i + ":Total Item in Folder(" + counter + ")" + ":" + mapiMessage.Subject.ToString() + ")\n";
                                                             });
                                                         }
                                                         else
                                                         {
-                                                            labelCur.Text = "Current Processing Item: (" + i + ":Total Item in Folder(" + counter + ")" + ":" + MapiMessage.Subject.ToString() + ")\n";
+                                                            labelCur.Text = "Current Processing Item: (" + i + ":Total Item in Folder(" + counter + ")" + ":" + mapiMessage.Subject.ToString() + ")\n";
                                                         }
                                                     }
                                                     catch (Exception)
@@ -197,35 +197,34 @@ namespace OutlookRecovery
                                     {
                                         var folderInfo = objPstSource.GetFolderById(selectFolderItem.folderInfo.EntryId);
 
-                                        string Folderpath = RemovePathSeparators(folderInfo.RetrieveFullPath().ToString());
+                                        string folderPath = RemovePathSeparators(folderInfo.RetrieveFullPath());
 
-                                        string curPath = targetFolderPath + @"\" + Folderpath;
+                                        string curPath = targetFolderPath + @"\" + folderPath;
 
                                         System.IO.Directory.CreateDirectory(curPath);
 
                                         try
                                         {
-                                            MessageInfoCollection messageInfoCollection = null;
-                                            messageInfoCollection = folderInfo.GetContents();
+                                            var messageInfoCollection = folderInfo.GetContents();
                                             if (linkLabelFolderPath.InvokeRequired)
                                             {
                                                 linkLabelFolderPath.Invoke((MethodInvoker)delegate
                                                 {
                                                     progressBarMigration.Maximum = messageInfoCollection.Count + 1;
-                                                    linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
+                                                    linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath() + ")\n";
                                                 });
                                             }
                                             else
                                             {
                                                 progressBarMigration.Maximum = messageInfoCollection.Count + 1;
-                                                linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath().ToString() + ")\n";
+                                                linkLabelFolderPath.Text = "Total Item in Folder(" + folderInfo.RetrieveFullPath() + ")\n";
                                             }
 
                                             if (messageInfoCollection.Count > 0)
                                             {
                                                 int i = 0, counter = messageInfoCollection.Count;
 
-                                                foreach (MessageInfo objMessageInfo in messageInfoCollection)
+                                                foreach (MessageInfo messageInfo in messageInfoCollection)
                                                 {
                                                     i++;
 
@@ -235,46 +234,42 @@ namespace OutlookRecovery
                                                     }
                                                     try
                                                     {
-                                                        MapiMessage pstMessage = objPstSource.ExtractMessage(objMessageInfo);
+                                                        MapiMessage mapiMessage = objPstSource.ExtractMessage(messageInfo);
 
-                                                        if (!pstMessage.MessageClass.ToLower().Contains("ipf.task.request") && !pstMessage.MessageClass.ToLower().Contains("ipf.calendar") && !pstMessage.MessageClass.ToLower().Contains("ma") && !pstMessage.MessageClass.ToLower().Contains("ipm.schedule") && !pstMessage.MessageClass.ToLower().Contains("ipm.note"))
+                                                        if (!mapiMessage.MessageClass.ToLower().Contains("ipf.task.request") && !mapiMessage.MessageClass.ToLower().Contains("ipf.calendar") && !mapiMessage.MessageClass.ToLower().Contains("ma") && !mapiMessage.MessageClass.ToLower().Contains("ipm.schedule") && !mapiMessage.MessageClass.ToLower().Contains("ipm.note"))
                                                         {
-                                                            string FILENAME1 = EmlFileName(curPath, pstMessage.Subject, i);
+                                                            string fileName = EmlFileName(curPath, mapiMessage.Subject, i);
 
-                                                            pstMessage.Save(curPath + @"\" + FILENAME1 + ".eml", SaveOptions.DefaultEml);
+                                                            mapiMessage.Save(curPath + @"\" + fileName + ".eml", SaveOptions.DefaultEml);
 
-                                                            string tmpPath = System.IO.Path.GetTempPath();
                                                             string BodyType = "", Body = "";
 
-                                                            if (pstMessage.BodyType == BodyContentType.Html)
+                                                            if (mapiMessage.BodyType == BodyContentType.Html)
                                                             {
-                                                                tmpPath = tmpPath + ".html";
                                                                 BodyType = "text/html";
-                                                                Body = pstMessage.BodyHtml;
+                                                                Body = mapiMessage.BodyHtml;
                                                             }
-                                                            else if (pstMessage.BodyType == BodyContentType.PlainText)
+                                                            else if (mapiMessage.BodyType == BodyContentType.PlainText)
                                                             {
-                                                                tmpPath = tmpPath + ".txt";
                                                                 BodyType = "text/plain";
-                                                                Body = pstMessage.Body;
+                                                                Body = mapiMessage.Body;
                                                             }
                                                             else
                                                             {
-                                                                tmpPath = tmpPath + ".html";
                                                                 BodyType = "text/RTF";
-                                                                Body = pstMessage.BodyRtf;
+                                                                Body = mapiMessage.BodyRtf;
                                                             }
 
                                                             string AttachmentPath = "";
-                                                            if (pstMessage.Attachments.Count > 0)
+                                                            if (mapiMessage.Attachments.Count > 0)
                                                             {
 
-                                                                foreach (MapiAttachment oAttachm in pstMessage.Attachments)
+                                                                foreach (MapiAttachment attachment in mapiMessage.Attachments)
                                                                 {
                                                                     try
                                                                     {
-                                                                        string tmpAttachmentPath = System.IO.Path.GetTempPath() + System.IO.Path.GetFileName(oAttachm.FileName);
-                                                                        SaveByteArrayToFile(tmpAttachmentPath, oAttachm.BinaryData);
+                                                                        string tmpAttachmentPath = System.IO.Path.GetTempPath() + System.IO.Path.GetFileName(attachment.FileName);
+                                                                        SaveByteArrayToFile(tmpAttachmentPath, attachment.BinaryData);
 
                                                                         AttachmentPath = AttachmentPath + tmpAttachmentPath + ";";
                                                                     }
@@ -285,30 +280,30 @@ namespace OutlookRecovery
                                                                 }
                                                             }
 
-                                                            string FromAddress = pstMessage.SenderName;
-                                                            if (pstMessage.SenderEmailAddress != "" && pstMessage.SenderEmailAddress != null)
+                                                            string FromAddress = mapiMessage.SenderName;
+                                                            if (mapiMessage.SenderEmailAddress != "" && mapiMessage.SenderEmailAddress != null)
                                                             {
-                                                                FromAddress = FromAddress + " " + pstMessage.SenderEmailAddress + ">";
+                                                                FromAddress = FromAddress + " " + mapiMessage.SenderEmailAddress + ">";
                                                             }
                                                             string ToAddress, CCAddress, BCCAddress;
                                                             ToAddress = CCAddress = BCCAddress = "";
-                                                            foreach (MapiRecipient Recipients in pstMessage.Recipients)
+                                                            foreach (MapiRecipient recipient in mapiMessage.Recipients)
                                                             {
-                                                                if (Recipients.RecipientType == MapiRecipientType.MAPI_TO)
+                                                                if (recipient.RecipientType == MapiRecipientType.MAPI_TO)
                                                                 {
-                                                                    ToAddress += Recipients.DisplayName + " " + Recipients.EmailAddress + ";";
+                                                                    ToAddress += recipient.DisplayName + " " + recipient.EmailAddress + ";";
                                                                 }
-                                                                if (Recipients.RecipientType == MapiRecipientType.MAPI_CC)
+                                                                if (recipient.RecipientType == MapiRecipientType.MAPI_CC)
                                                                 {
-                                                                    CCAddress += Recipients.DisplayName + " " + Recipients.EmailAddress + ";";
+                                                                    CCAddress += recipient.DisplayName + " " + recipient.EmailAddress + ";";
                                                                 }
-                                                                if (Recipients.RecipientType == MapiRecipientType.MAPI_BCC)
+                                                                if (recipient.RecipientType == MapiRecipientType.MAPI_BCC)
                                                                 {
-                                                                    BCCAddress += Recipients.DisplayName + " " + Recipients.EmailAddress + ";";
+                                                                    BCCAddress += recipient.DisplayName + " " + recipient.EmailAddress + ";";
                                                                 }
                                                             }
 
-                                                            string outputPath = CreateEMLFile(curPath + @"\" + FILENAME1 + ".eml", pstMessage.Headers.ToString(), Body, BodyType, AttachmentPath, FromAddress, ToAddress, CCAddress, BCCAddress, pstMessage.DeliveryTime.ToString(), pstMessage.Subject);
+                                                            CreateEMLFile(curPath + @"\" + fileName + ".eml", mapiMessage.Headers.ToString(), Body, BodyType, AttachmentPath, FromAddress, ToAddress, CCAddress, BCCAddress, mapiMessage.DeliveryTime.ToString(), mapiMessage.Subject);
 
                                                         }
 
@@ -317,12 +312,12 @@ namespace OutlookRecovery
                                                             labelCur.Invoke((MethodInvoker)delegate
                                                             {
                                                                 progressBarMigration.Value = i;
-                                                                labelCur.Text = "Current Processing Item: (" + i + ":Total Item in Folder(" + counter + ")" + ":" + pstMessage.Subject.ToString() + ")\n";
+                                                                labelCur.Text = "Current Processing Item: (" + i + ":Total Item in Folder(" + counter + ")" + ":" + mapiMessage.Subject.ToString() + ")\n";
                                                             });
                                                         }
                                                         else
                                                         {
-                                                            labelCur.Text = "Current Processing Item: (" + i + ":Total Item in Folder(" + counter + ")" + ":" + pstMessage.Subject.ToString() + ")\n";
+                                                            labelCur.Text = "Current Processing Item: (" + i + ":Total Item in Folder(" + counter + ")" + ":" + mapiMessage.Subject.ToString() + ")\n";
                                                         }
                                                     }
                                                     catch (Exception)
@@ -378,12 +373,12 @@ namespace OutlookRecovery
         // name can't hold are dropped, and a name that is already taken gets "_" and the item number.
         string EmlFileName(string curPath, string subject, int i)
         {
-            string FILENAME = subject.Replace("/", "").Replace(@"\", "").Replace(@"""", "").Replace(":", "").Replace("?", "").Replace("*", "").Replace("<", "").Replace(">", "").Replace("|", "");
-            if (File.Exists(curPath + @"\" + FILENAME + ".eml"))
+            string fileName = subject.Replace("/", "").Replace(@"\", "").Replace(@"""", "").Replace(":", "").Replace("?", "").Replace("*", "").Replace("<", "").Replace(">", "").Replace("|", "");
+            if (File.Exists(curPath + @"\" + fileName + ".eml"))
             {
-                FILENAME = FILENAME + "_" + i;
+                fileName = fileName + "_" + i;
             }
-            return FILENAME;
+            return fileName;
         }
     }
 }
