@@ -16,7 +16,7 @@ namespace OutlookRecovery
 {
     public partial class ExportOutlookRecovery : Form
     {
-        string CreateEMLFile(string outputPath, string header, string body, string bodyform, string attaPath, string fromAdd, string toAdd, string ccAdd, string bccAdd, string sentDate, string subject)
+        string CreateEMLFile(string outputPath, string header, string body, string bodyType, string attachmentPaths, string fromAdd, string toAdd, string ccAdd, string bccAdd, string sentDate, string subject)
         {
             string attachmentName = "";
             try
@@ -30,40 +30,37 @@ namespace OutlookRecovery
                 {
                     try
                     {
-                        string[] Recipient = System.Text.RegularExpressions.Regex.Split(toAdd, @";");
+                        string[] addresses = System.Text.RegularExpressions.Regex.Split(toAdd, @";");
 
-                        foreach (string Reci in Recipient)
+                        foreach (string address in addresses)
                         {
-                            if (Reci != "")
+                            if (address != "")
                             {
-                                string[] ipaddress = System.Text.RegularExpressions.Regex.Split(Reci, @" ");
+                                string[] words = System.Text.RegularExpressions.Regex.Split(address, @" ");
 
-                                int addNumber = 0;
-                                string NameAddress = "", EmailAddress = "";
+                                int wordCount = words.Length;
+                                string displayName = "", emailAddress = "";
 
-                                addNumber = ipaddress.Length;
-
-                                if (addNumber == 1)
+                                if (wordCount == 1)
                                 {
-                                    entity.To.Add(new MailboxAddress(Reci));
+                                    entity.To.Add(new MailboxAddress(address));
                                 }
                                 else
                                 {
-                                    if (addNumber > 1)
+                                    if (wordCount > 1)
                                     {
-                                        NameAddress = string.Join(" ", ipaddress, 0, addNumber - 1);
-                                        EmailAddress = ipaddress[addNumber - 1];
+                                        displayName = string.Join(" ", words, 0, wordCount - 1);
+                                        emailAddress = words[wordCount - 1];
 
-                                        string NewEmailAddress = EmailAddress.Replace(@">", "");
-                                        EmailAddress = NewEmailAddress;
+                                        emailAddress = emailAddress.Replace(@">", "");
                                     }
-                                    if (NameAddress == EmailAddress)
+                                    if (displayName == emailAddress)
                                     {
-                                        entity.To.Add(new MailboxAddress(NameAddress));
+                                        entity.To.Add(new MailboxAddress(displayName));
                                     }
                                     else
                                     {
-                                        entity.To.Add(new MailboxAddress(NameAddress, EmailAddress));
+                                        entity.To.Add(new MailboxAddress(displayName, emailAddress));
                                     }
                                 }
                             }
@@ -85,40 +82,37 @@ namespace OutlookRecovery
                         entity.From = new AddressList();
 
                         fromAdd.Trim();
-                        String[] Recipient = System.Text.RegularExpressions.Regex.Split(fromAdd, @";");
+                        String[] addresses = System.Text.RegularExpressions.Regex.Split(fromAdd, @";");
 
-                        foreach (String Reci in Recipient)
+                        foreach (String address in addresses)
                         {
-                            if (Reci != "")
+                            if (address != "")
                             {
-                                String[] ipaddress = System.Text.RegularExpressions.Regex.Split(Reci, @" ");
+                                String[] words = System.Text.RegularExpressions.Regex.Split(address, @" ");
 
-                                int addNumber = 0;
+                                int wordCount = words.Length;
 
-                                addNumber = ipaddress.Length;
-
-                                if (addNumber == 1)
+                                if (wordCount == 1)
                                 {
-                                    entity.From.Add(new MailboxAddress(Reci));
+                                    entity.From.Add(new MailboxAddress(address));
                                 }
                                 else
                                 {
-                                    string NameAddress = "", EmailAddress = "";
-                                    if (addNumber > 1)
+                                    string displayName = "", emailAddress = "";
+                                    if (wordCount > 1)
                                     {
-                                        NameAddress = string.Join(" ", ipaddress, 0, addNumber - 1);
-                                        EmailAddress = ipaddress[addNumber - 1];
+                                        displayName = string.Join(" ", words, 0, wordCount - 1);
+                                        emailAddress = words[wordCount - 1];
 
-                                        string NewEmailAddress = EmailAddress.Replace(@">", "");
-                                        EmailAddress = NewEmailAddress;
+                                        emailAddress = emailAddress.Replace(@">", "");
                                     }
-                                    if (NameAddress == EmailAddress)
+                                    if (displayName == emailAddress)
                                     {
-                                        entity.From.Add(new MailboxAddress(NameAddress));
+                                        entity.From.Add(new MailboxAddress(displayName));
                                     }
                                     else
                                     {
-                                        entity.From.Add(new MailboxAddress(NameAddress, EmailAddress));
+                                        entity.From.Add(new MailboxAddress(displayName, emailAddress));
                                     }
                                 }
                             }
@@ -137,40 +131,37 @@ namespace OutlookRecovery
                         entity.Cc = new AddressList();
 
                         ccAdd.Trim();
-                        String[] Recipient = System.Text.RegularExpressions.Regex.Split(ccAdd, @";");
+                        String[] addresses = System.Text.RegularExpressions.Regex.Split(ccAdd, @";");
 
-                        foreach (String Reci in Recipient)
+                        foreach (String address in addresses)
                         {
-                            if (Reci != "")
+                            if (address != "")
                             {
-                                String[] ipaddress = System.Text.RegularExpressions.Regex.Split(Reci, @" ");
+                                String[] words = System.Text.RegularExpressions.Regex.Split(address, @" ");
 
-                                int addNumber = 0;
+                                int wordCount = words.Length;
 
-                                addNumber = ipaddress.Length;
-
-                                if (addNumber == 1)
+                                if (wordCount == 1)
                                 {
-                                    entity.Cc.Add(new MailboxAddress(Reci));
+                                    entity.Cc.Add(new MailboxAddress(address));
                                 }
                                 else
                                 {
-                                    string NameAddress = "", EmailAddress = "";
-                                    if (addNumber > 1)
+                                    string displayName = "", emailAddress = "";
+                                    if (wordCount > 1)
                                     {
-                                        NameAddress = string.Join(" ", ipaddress, 0, addNumber - 1);
-                                        EmailAddress = ipaddress[addNumber - 1];
+                                        displayName = string.Join(" ", words, 0, wordCount - 1);
+                                        emailAddress = words[wordCount - 1];
 
-                                        string NewEmailAddress = EmailAddress.Replace(@">", "");
-                                        EmailAddress = NewEmailAddress;
+                                        emailAddress = emailAddress.Replace(@">", "");
                                     }
-                                    if (NameAddress == EmailAddress)
+                                    if (displayName == emailAddress)
                                     {
-                                        entity.Cc.Add(new MailboxAddress(NameAddress));
+                                        entity.Cc.Add(new MailboxAddress(displayName));
                                     }
                                     else
                                     {
-                                        entity.Cc.Add(new MailboxAddress(NameAddress, EmailAddress));
+                                        entity.Cc.Add(new MailboxAddress(displayName, emailAddress));
                                     }
                                 }
                             }
@@ -188,40 +179,37 @@ namespace OutlookRecovery
                         entity.Bcc = new AddressList();
 
                         bccAdd.Trim();
-                        String[] Recipient = System.Text.RegularExpressions.Regex.Split(bccAdd, @";");
+                        String[] addresses = System.Text.RegularExpressions.Regex.Split(bccAdd, @";");
 
-                        foreach (String Reci in Recipient)
+                        foreach (String address in addresses)
                         {
-                            if (Reci != "")
+                            if (address != "")
                             {
-                                String[] ipaddress = System.Text.RegularExpressions.Regex.Split(Reci, @" ");
+                                String[] words = System.Text.RegularExpressions.Regex.Split(address, @" ");
 
-                                int addNumber = 0;
+                                int wordCount = words.Length;
 
-                                addNumber = ipaddress.Length;
-
-                                if (addNumber == 1)
+                                if (wordCount == 1)
                                 {
-                                    entity.Bcc.Add(new MailboxAddress(Reci));
+                                    entity.Bcc.Add(new MailboxAddress(address));
                                 }
                                 else
                                 {
-                                    string NameAddress = "", EmailAddress = "";
-                                    if (addNumber > 1)
+                                    string displayName = "", emailAddress = "";
+                                    if (wordCount > 1)
                                     {
-                                        NameAddress = string.Join(" ", ipaddress, 0, addNumber - 1);
-                                        EmailAddress = ipaddress[addNumber - 1];
+                                        displayName = string.Join(" ", words, 0, wordCount - 1);
+                                        emailAddress = words[wordCount - 1];
 
-                                        string NewEmailAddress = EmailAddress.Replace(@">", "");
-                                        EmailAddress = NewEmailAddress;
+                                        emailAddress = emailAddress.Replace(@">", "");
                                     }
-                                    if (NameAddress == EmailAddress)
+                                    if (displayName == emailAddress)
                                     {
-                                        entity.Bcc.Add(new MailboxAddress(NameAddress));
+                                        entity.Bcc.Add(new MailboxAddress(displayName));
                                     }
                                     else
                                     {
-                                        entity.Bcc.Add(new MailboxAddress(NameAddress, EmailAddress));
+                                        entity.Bcc.Add(new MailboxAddress(displayName, emailAddress));
                                     }
                                 }
                             }
@@ -253,21 +241,21 @@ namespace OutlookRecovery
                 {
                     entity.ContentType = MediaType_enum.Multipart_mixed;
 
-                    if (attaPath != "")
+                    if (attachmentPaths != "")
                     {
-                        String[] sttach = System.Text.RegularExpressions.Regex.Split(attaPath, @";");
+                        String[] attachmentFiles = System.Text.RegularExpressions.Regex.Split(attachmentPaths, @";");
 
-                        foreach (string att in sttach)
+                        foreach (string attachmentFile in attachmentFiles)
                         {
-                            if (att != "")
+                            if (attachmentFile != "")
                             {
-                                attachmentName = System.IO.Path.GetFileName(att);
-                                MimeEntity att_ent = entity.ChildEntities.Add();
-                                att_ent.ContentType = MediaType_enum.Application_octet_stream;
-                                att_ent.ContentDisposition = ContentDisposition_enum.Attachment;
-                                att_ent.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
-                                att_ent.ContentDisposition_FileName = attachmentName;
-                                att_ent.DataFromFile(att);
+                                attachmentName = System.IO.Path.GetFileName(attachmentFile);
+                                MimeEntity attachmentEntity = entity.ChildEntities.Add();
+                                attachmentEntity.ContentType = MediaType_enum.Application_octet_stream;
+                                attachmentEntity.ContentDisposition = ContentDisposition_enum.Attachment;
+                                attachmentEntity.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
+                                attachmentEntity.ContentDisposition_FileName = attachmentName;
+                                attachmentEntity.DataFromFile(attachmentFile);
                             }
                         }
                     }
@@ -277,20 +265,20 @@ namespace OutlookRecovery
                 }
                 try
                 {
-                    MimeEntity body_ent = entity.ChildEntities.Add();
-                    if (bodyform == "text/plain")
+                    MimeEntity bodyEntity = entity.ChildEntities.Add();
+                    if (bodyType == "text/plain")
                     {
-                        body_ent.ContentType = MediaType_enum.Text_plain;
-                        body_ent.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
-                        body_ent.ContentDisposition = ContentDisposition_enum.Inline;
-                        body_ent.DataText = body;
+                        bodyEntity.ContentType = MediaType_enum.Text_plain;
+                        bodyEntity.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
+                        bodyEntity.ContentDisposition = ContentDisposition_enum.Inline;
+                        bodyEntity.DataText = body;
                     }
-                    else if (bodyform == "text/html")
+                    else if (bodyType == "text/html")
                     {
-                        body_ent.ContentType = MediaType_enum.Text_html;
-                        body_ent.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
-                        body_ent.ContentDisposition = ContentDisposition_enum.Inline;
-                        body_ent.DataText = body;
+                        bodyEntity.ContentType = MediaType_enum.Text_html;
+                        bodyEntity.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
+                        bodyEntity.ContentDisposition = ContentDisposition_enum.Inline;
+                        bodyEntity.DataText = body;
                     }
                 }
                 catch { }
