@@ -16,10 +16,9 @@ namespace OutlookRecovery
     {
         bool SaveByteArrayToFile(string filePath, byte[] data)
         {
-            System.IO.FileStream fs;
             try
             {
-                using (fs = new System.IO.FileStream(filePath, System.IO.FileMode.Create, System.IO.FileAccess.Write))
+                using (var fs = new System.IO.FileStream(filePath, System.IO.FileMode.Create, System.IO.FileAccess.Write))
                 {
                     fs.Write(data, 0, data.Length);
                     fs.Close();

@@ -77,40 +77,40 @@ namespace OutlookRecovery
                 t = Type.GetTypeFromProgID("Outlook.Application", false);
                 if (t == null)
                 {
-                    Microsoft.Win32.RegistryKey OutlookApp = null;
+                    Microsoft.Win32.RegistryKey officeKey = null;
 
                     try
                     {
-                        OutlookApp = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Office\\", false);
+                        officeKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Office\\", false);
 
-                        if (OutlookApp != null)
+                        if (officeKey != null)
                         {
-                            double versionFounded = 0;
+                            double versionFound = 0;
                             double min = 0;
 
-                            String[] subInstalls = OutlookApp.GetSubKeyNames();
+                            String[] subInstalls = officeKey.GetSubKeyNames();
 
                             for (int i = 0; i < subInstalls.Length; i++)
                             {
-                                if (min > versionFounded)
+                                if (min > versionFound)
                                 {
-                                    versionFounded = min;
+                                    versionFound = min;
                                 }
                             }
 
-                            OutlookApp.Close();
+                            officeKey.Close();
 
-                            if (versionFounded != 0)
+                            if (versionFound != 0)
                             {
-                                t = Type.GetTypeFromProgID("Outlook.Application." + versionFounded.ToString().Replace(".0", "."), false);
+                                t = Type.GetTypeFromProgID("Outlook.Application." + versionFound.ToString().Replace(".0", "."), false);
                             }
                         }
                     }
                     catch
                     {
-                        if (OutlookApp != null)
+                        if (officeKey != null)
                         {
-                            OutlookApp.Close();
+                            officeKey.Close();
                         }
                     }
                 }
