@@ -17,7 +17,7 @@ namespace OutlookRecovery
         {
             try
             {
-                if (thThread.ThreadState.ToString() == System.Threading.ThreadState.Running.ToString())
+                if (thThread.ThreadState == System.Threading.ThreadState.Running)
                 {
                     if (thThread != null)
                     {

@@ -19,7 +19,7 @@ namespace OutlookRecovery
             {
                 character = (char)reader.Read();
 
-                if (Convert.ToInt32(character) != 0)
+                if (character != 0)
                 {
                     text = text + character;
                 }
