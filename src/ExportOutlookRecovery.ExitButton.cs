@@ -23,21 +23,6 @@ namespace OutlookRecovery
 
                 cancelRequested = 1;
 
-                try
-                {
-                    if (thThread.ThreadState == System.Threading.ThreadState.Running)
-                    {
-                        if (thThread != null)
-                        {
-                            thThread.Abort();
-                            threadStart = null;
-                        }
-                    }
-                }
-                catch
-                {
-                }
-
                 this.Close();
             }
         }
